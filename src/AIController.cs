@@ -26,7 +26,7 @@ public class AIController : MonoBehaviour {
 
 	private float lastTime;
 	public bool IsBoss=false;
-	public RocketController[] BossRocketControllers;
+	public HelicopterRocketController[] BossRocketControllers;
 	private float[] LastTime;
 
 	private Collider other;

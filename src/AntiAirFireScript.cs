@@ -29,7 +29,7 @@ public class AntiAirFireScript : MonoBehaviour
     bool isLocked;
     public GameObject target;
     float resetTime = 0.2f;
-    RocketController _RocketCont;
+    HelicopterRocketController _RocketCont;
     /// <summary>
     /// This is compared against squared distance, so 320000 means about 566 units.
     /// </summary>
@@ -68,7 +68,7 @@ public class AntiAirFireScript : MonoBehaviour
             if (c.tag == "cam")
                 MainCameraObject = c;
         }
-        _RocketCont = GetComponentInChildren<RocketController>();
+        _RocketCont = GetComponentInChildren<HelicopterRocketController>();
         screenPos = new Vector3(-600, 0, 0);
     }
     void LateUpdate()

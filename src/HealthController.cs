@@ -320,7 +320,7 @@ public class HealthController: MonoBehaviour {
 				p.gameObject.SetActive(false);
 			}
 			
-			RocketController[] rockets = GetComponentsInChildren<RocketController>();
+			HelicopterRocketController[] rockets = GetComponentsInChildren<HelicopterRocketController>();
 			foreach (var r in rockets) {
 				r.gameObject.SetActive(false);
 			}

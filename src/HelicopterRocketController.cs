@@ -46,6 +46,8 @@ public class HelicopterRocketController : MonoBehaviour {
         rocketSmoke.transform.parent = this.gameObject.transform;
         Vector3 fwd = new Vector3(0, 0, rocketSpeed);
         fwd = transform.TransformDirection(fwd);
+        rocketPrefab = (ConstantForce)Instantiate(rocketConstant, this.transform.position, this.transform.rotation);
+        rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);
         rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
         rocket.damage = damage;
         Physics.IgnoreCollision(rocketPrefab.collider, ignoreCollision.collider);

@@ -15,7 +15,7 @@ public class PlayerTurret : MonoBehaviour
     public float ammoCount;
 
     GuidedRocket rocketPrefab;
-    RocketScript rocket;
+    HelicpoterRocketScript rocket;
 
     
 

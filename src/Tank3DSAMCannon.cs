@@ -58,8 +58,8 @@ public class Tank3DSAMCannon : MonoBehaviour {
 		Vector3 targetHeightVector = rocket.transform.position + Vector3.up * ShootHeight;
 		float targetAttainedThreshold = 2;
 
-        // RocketScript stays off during the climb.
-        rocket.GetComponent<RocketScript>().enabled = false;
+        // HelicpoterRocketScript stays off during the climb.
+        rocket.GetComponent<HelicpoterRocketScript>().enabled = false;
         // Climbs until within 2 units of the point ShootHeight above the spawn.
         while(Vector3.Distance(rocket.transform.position,targetHeightVector) > targetAttainedThreshold)
         {
@@ -76,7 +76,7 @@ public class Tank3DSAMCannon : MonoBehaviour {
 					WarningDisc.position.y,
 					Player.transform.position.z);
 		}
-        rocket.GetComponent<RocketScript>().enabled = true;
+        rocket.GetComponent<HelicpoterRocketScript>().enabled = true;
 		// Dives until below y -10 or until the rocket is destroyed.
 		while (rocket != null && rocket.transform.position.y > -10) {
 						rocket.transform.Translate (rocket.transform.forward * StrikeSpeed * Time.deltaTime, Space.World);

@@ -46,10 +46,10 @@ public class TankController : MonoBehaviour
     public GameObject[] rightTires;
     public GameObject[] leftTires;
     public GameObject TankTurret;
-    public RocketController[] rocketControllers;
+    public HelicopterRocketController[] rocketControllers;
     public float chainBias = 0.1f;
 
-    public GunController gunController;
+    public PlayerTurret gunController;
 
     private Vector3 locPosOld;
     private float oldSpeed;
@@ -263,7 +263,7 @@ public class TankController : MonoBehaviour
         return null;
 	}
 
-    public void FireRocket(RocketController controller, Transform player)
+    public void FireRocket(HelicopterRocketController controller, Transform player)
     {
         controller.fire(player);
     }

@@ -156,7 +156,7 @@ public class TurretAimScript : MonoBehaviour
                         isTargeted = true;
                         tutorialManager.OnTargetAchieved(tank);
                         Quaternion savedRotation = this.gameObject.transform.rotation;
-                        GetComponentInChildren<RocketController>().transform.LookAt(tank);
+                        GetComponentInChildren<HelicopterRocketController>().transform.LookAt(tank);
                         breakLoop = true;
                     }
                     else

@@ -88,7 +88,7 @@ public class tempEvent : MonoBehaviour {
 				// A kill shot replaces the normal rocket and halts every enemy whose NavMeshAgent
 				// is active and enabled.
 				if(FindObjectOfType<KillShotSetting>() != null 
-				   && Constants.directlyAimingOnEnemy 
+				   && TurretAimScript.directlyAimingOnEnemy 
 				   && FindObjectOfType<KillShotSetting>().calculateKillShot())
 				{
 					

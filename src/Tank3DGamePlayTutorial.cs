@@ -6,7 +6,7 @@ using System.Collections;
 /// Drives the first-level tutorial step by step. The static Halt flags are public so other controls
 /// can read them, and they outlive this object.
 /// </summary>
-public class TUTORIAL : MonoBehaviour {
+public class Tank3DGamePlayTutorial : MonoBehaviour {
 
 	public Transform ButtonFire, ButtonZoom, ButtonPause;
 	public Transform Tank1, Tank2, Tank3;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CameraRotation : MonoBehaviour {
+
+	public static float y;
+}
