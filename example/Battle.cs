@@ -61,6 +61,7 @@ public class Battle {
 		GameObject barrel = Obj("Barrel", turret, Vector3.zero);
 		barrel.transform.localRotation = Quaternion.Euler(0, 90, 0);
 		turretAim = barrel.AddComponent<TurretAimScript>();
+		player.rocketControllers[0].transform.parent = barrel.transform;
 		turretAim.sourcePointPos = player.rocketControllers[0].gameObject;
 		turretAim.AimSprite = aim;
 		Obj("AntiAir", turret, Vector3.zero).AddComponent<AntiAirFireScript>();
@@ -71,6 +72,7 @@ public class Battle {
 		gun.RocketPods = new[] { Obj("Pod", gun.transform, gun.transform.position), Obj("Pod", gun.transform, gun.transform.position) };
 		gun.Rounds = 2;
 		gun.damage = 5;
+		player.gunController = gun;
 
 		Vector3[] at = { new Vector3(0, 0, 30), new Vector3(-20, 0, 60), new Vector3(20, 0, 70) };
 		for (int i = 0; i < at.Length; i++)

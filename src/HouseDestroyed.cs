@@ -32,10 +32,6 @@ public class HouseDestroyed: MonoBehaviour
 		// Only the first rocket-named collider counts while isCheck is still true.
 		if (other.name.Contains("Rocket") && isCheck) {
 			isCheck = false;
-			destory();
-			if (explosionParticle != null) {
-				GameObject.Instantiate (explosionParticle, transform.position, transform.rotation);
-			}
 		}
 		
 	}

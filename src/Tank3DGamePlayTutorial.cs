@@ -44,6 +44,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 		HaltMovement = false;
 		HaltRotation = false;
 		HaltLeftRotation = false;
+		HaltRightRotation = false;
 
 	}
 

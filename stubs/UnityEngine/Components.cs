@@ -65,7 +65,6 @@ namespace UnityEngine
 		{
 			this.target = target;
 			hasPath = true;
-			isStopped = false;
 			return true;
 		}
 		public void Stop () { isStopped = true; }

@@ -262,7 +262,11 @@ namespace UnityEngine
 		public void Rotate (float x, float y, float z, Space relativeTo = Space.Self) { Rotate (new Vector3 (x, y, z), relativeTo); }
 		public void Translate (Vector3 v, Space relativeTo = Space.Self) { position += relativeTo == Space.Self ? TransformDirection (v) : v; }
 		public void Translate (float x, float y, float z, Space relativeTo = Space.Self) { Translate (new Vector3 (x, y, z), relativeTo); }
-		public void LookAt (Transform target) { LookAt (target.position); }
+		public void LookAt (Transform target)
+		{
+			if (target)
+				LookAt (target.position);
+		}
 		public void LookAt (Vector3 worldPosition)
 		{
 			if (worldPosition != position)
