@@ -272,4 +272,22 @@ public class DrivingTests {
 		EngineHost.Step(20);
 		Assert.Equal(0.035f, b.aimFocus.transform.localScale.x, 4);
 	}
+
+	[Fact]
+	public void TouchpadSwipeRightTurnsTheVirtualTurretOfTheCameraFollow () {
+		Battle b = Game.Battle();
+		GameObject ui = b.Obj("UICamera", null, Vector3.zero);
+		ui.AddComponent<Camera>().orthographic = true;
+		b.Obj("Touchpad", ui.transform, Vector3.zero, "TouchpadControls").AddComponent<JoyStickNew.CNThrowableTouchpad>();
+		GameObject rig = b.Obj("Rig", null, Vector3.zero);
+		rig.AddComponent<AudioSource>();
+		JoyStickNew.CameraFollowExample follow = b.Obj("Follow", rig.transform, Vector3.zero).AddComponent<JoyStickNew.CameraFollowExample>();
+		follow.virtualTurret = b.Obj("VirtualTurret", rig.transform, Vector3.zero).transform;
+		follow.virtualGun = b.Obj("VirtualGun", follow.virtualTurret, Vector3.zero).transform;
+		b.Load();
+		Touch(1, Right);
+		for (int i = 1; i <= 10; i++)
+			Touch(1, Right + new Vector2(10 * i, 0));
+		Assert.Equal(10 * 0.9f * 10 * 0.02f, Mathf.DeltaAngle(0, follow.virtualTurret.eulerAngles.y), 1);
+	}
 }

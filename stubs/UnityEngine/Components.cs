@@ -41,7 +41,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public float mass = 1;
 		public bool useGravity = true;
-		public bool isKinematic;
 		public RigidbodyConstraints constraints;
 		public void AddForce (Vector3 force, ForceMode mode = ForceMode.Force) { }
 	}
@@ -68,8 +67,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop () { isStopped = true; }
-		public void Resume () { isStopped = false; }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance (transform.position, target) : 0; } }
 
 		internal void Move ()
 		{
@@ -232,7 +229,7 @@ namespace UnityEngine
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	[System.Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+	public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112 }
 }
 
 namespace UnityEngine.UI

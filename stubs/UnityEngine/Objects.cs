@@ -108,7 +108,6 @@ namespace UnityEngine
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
 		public Collider collider { get { return GetComponent<Collider> (); } }
-		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 
 		// As in the engine, the Find calls see active objects of the scene only.
 		public static GameObject Find (string name) { return Engine.SceneObjects ().FirstOrDefault (g => g.name == name); }
@@ -134,7 +133,6 @@ namespace UnityEngine
 		public void SendMessage (string methodName, SendMessageOptions options) { gameObject.SendMessage (methodName, options); }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
 	}
 
 	public class Behaviour : Component
@@ -166,16 +164,12 @@ namespace UnityEngine
 		public void StopCoroutine (IEnumerator routine) { Engine.coroutines.RemoveAll (c => c.owner == this && c.routine == routine); }
 		public void StopCoroutine (string methodName) { Engine.coroutines.RemoveAll (c => c.owner == this && c.method == methodName); }
 		public void StopCoroutine (Coroutine co) { Engine.coroutines.Remove (co); }
-		public void StopAllCoroutines () { Engine.coroutines.RemoveAll (c => c.owner == this); }
 
 		public void Invoke (string methodName, float time) { InvokeRepeating (methodName, time, -1); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate)
 		{
 			Engine.invokes.Add (new Engine.Timer { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke () { Engine.invokes.RemoveAll (i => i.owner == this); }
-		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll (i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking (string methodName) { return Engine.invokes.Any (i => i.owner == this && i.method == methodName); }
 
 		public static void print (object message) { Debug.Log (message); }
 	}
@@ -211,7 +205,6 @@ namespace UnityEngine
 			return new Vector3 (v.x / s.x, v.y / s.y, v.z / s.z);
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
 		// Assigning the parent keeps the world pose, as in the engine.
 		public Transform parent { get { return parentTransform; } set { SetParent (value); } }
@@ -234,7 +227,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int i) { return children [i]; }
 		public Transform Find (string path)
 		{
 			Transform t = this;

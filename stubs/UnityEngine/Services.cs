@@ -9,18 +9,16 @@ namespace UnityEngine
 	{
 		static float scale = 1;
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime { get { return deltaTime; } }
 		public static float time { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get { return scale; } set { scale = Math.Max (0, value); } }
 	}
 
 	public enum KeyCode
 	{
-		None, Space, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, Escape, Return, Mouse0, Mouse1, Mouse2
+		None, Space, A, D, UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -29,7 +27,6 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -57,7 +54,7 @@ namespace UnityEngine
 				Vector2 p = now ? fingers [i] : fingersBefore [i];
 				Vector2 d = now && was ? p - fingersBefore [i] : Vector2.zero;
 				TouchPhase phase = !was ? TouchPhase.Began : !now ? TouchPhase.Ended : d == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
-				list.Add (new Touch { fingerId = i, position = p, deltaPosition = d, phase = phase });
+				list.Add (new Touch { fingerId = i, position = p, phase = phase });
 			}
 			touches = list.ToArray ();
 		}
@@ -77,7 +74,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Console.Error.WriteLine (message); }
-		public static void LogWarning (object message) { Console.Error.WriteLine (message); }
 		public static void LogError (object message) { Console.Error.WriteLine (message); }
 		public static void LogException (Exception e) { Console.Error.WriteLine (e); }
 		public static void DrawLine (Vector3 start, Vector3 end) { }
@@ -102,13 +98,9 @@ namespace UnityEngine
 		static T Get<T> (string key, T defaultValue) { object v; return values.TryGetValue (key, out v) && v is T ? (T)v : defaultValue; }
 		public static int GetInt (string key, int defaultValue = 0) { return Get (key, defaultValue); }
 		public static float GetFloat (string key, float defaultValue = 0) { return Get (key, defaultValue); }
-		public static string GetString (string key, string defaultValue = "") { return Get (key, defaultValue); }
 		public static void SetInt (string key, int value) { values [key] = value; }
 		public static void SetFloat (string key, float value) { values [key] = value; }
-		public static void SetString (string key, string value) { values [key] = value; }
-		public static bool HasKey (string key) { return values.ContainsKey (key); }
 		public static void DeleteAll () { values.Clear (); }
-		public static void Save () { }
 	}
 
 	public static class RenderSettings
