@@ -140,7 +140,8 @@ public class Battle {
 	}
 
 	/// <summary>
-	/// A tank: hull box, body, turret with a rocket launcher in front, six grounded wheels, health and controller.
+	/// A tank: hull box, body, turret with a rocket launcher in front, six grounded wheels (three a side, front to back),
+	/// health and controller.
 	/// </summary>
 	public TankController Tank (string name, string tag, Vector3 position, float yaw) {
 		GameObject root = Obj(name, null, position, tag);
@@ -164,7 +165,7 @@ public class Battle {
 		TankController tank = root.AddComponent<TankController>();
 		var wheels = new WheelCollider[6];
 		for (int i = 0; i < wheels.Length; i++) {
-			wheels[i] = Obj("Wheel", root.transform, position).AddComponent<WheelCollider>();
+			wheels[i] = Obj("Wheel", root.transform, root.transform.TransformPoint(new Vector3(i < 3 ? -2 : 2, 0, 2 - 2 * (i % 3)))).AddComponent<WheelCollider>();
 			wheels[i].isGrounded = true;
 		}
 		tank.leftFront = wheels[0];

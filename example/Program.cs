@@ -63,6 +63,8 @@ public static class Program {
 		string enemies = string.Join(", ", battle.enemies.Select(e => e.name + " " + (e ? F(e.GetComponent<HealthController>().health) : "destroyed")));
 		string result = battle.winPanel.activeSelf ? "level complete" : battle.failPanel.activeSelf ? "game over" : "playing";
 		return "time " + F(Time.time) + "s\n"
+			+ "player position (" + F(p.transform.position.x) + ", " + F(p.transform.position.y) + ", " + F(p.transform.position.z) + ")"
+			+ ", heading " + F(p.transform.eulerAngles.y) + "\n"
 			+ "player health " + F(p.GetComponent<HealthController>().health) + ", wheel torque left " + F(p.leftMiddle.motorTorque)
 			+ " right " + F(p.rightMiddle.motorTorque) + ", turret yaw " + F(p.TankTurret.transform.eulerAngles.y) + "\n"
 			+ "enemies: " + enemies + "; left " + battle.level.RemainingEnemies() + " of " + battle.level.TotalEnemies + "\n"

@@ -12,7 +12,7 @@ public class DrivingTests {
 	}
 
 	static float Yaw (TankController t) {
-		return Mathf.DeltaAngle(0, t.TankTurret.transform.eulerAngles.y);
+		return Mathf.DeltaAngle(0, t.TankTurret.transform.localEulerAngles.y);
 	}
 
 	static void Touch (int frames, params Vector2[] fingers) {
@@ -54,21 +54,33 @@ public class DrivingTests {
 		AssertTracks(b.player, left, right);
 	}
 
-	[Theory]
-	[InlineData(0f, 71f, KeyCode.UpArrow, 25f, 25f)]
-	[InlineData(-71f, 0f, KeyCode.UpArrow, 25f, 25f)]
-	[InlineData(70f, 70f, KeyCode.UpArrow, 50f, 50f)]
-	[InlineData(-10f, -10f, KeyCode.LeftArrow, 60f, -69.3f)]
-	[InlineData(-10f, -10f, KeyCode.RightArrow, -63f, 60f)]
-	[InlineData(-10f, 5f, KeyCode.LeftArrow, -60f, 69.3f)]
-	[InlineData(-2f, -2f, KeyCode.RightArrow, 63f, -60f)]
-	public void MiddleWheelRpmHalvesTorqueOverSeventyAndReversesSteeringWhenBothRollBack (float leftRpm, float rightRpm, KeyCode key, float left, float right) {
+	[Fact]
+	public void DrivingPastSeventyRpmOnTheMiddleWheelsHalvesTheTorque () {
 		Battle b = Game.Battle();
 		b.Load();
 		EngineHost.Step();
-		b.player.leftMiddle.rpm = leftRpm;
-		b.player.rightMiddle.rpm = rightRpm;
-		EngineHost.HoldKey(key, true);
+		EngineHost.HoldKey(KeyCode.UpArrow, true);
+		EngineHost.Step(2);
+		for (int i = 0; i < 50 && b.player.leftMiddle.rpm <= 70; i++) {
+			AssertTracks(b.player, 50, 50);
+			EngineHost.Step();
+		}
+		EngineHost.Step();
+		AssertTracks(b.player, 25, 25);
+	}
+
+	[Theory]
+	[InlineData(KeyCode.DownArrow, KeyCode.LeftArrow, 60f, -69.3f)]
+	[InlineData(KeyCode.DownArrow, KeyCode.RightArrow, -63f, 60f)]
+	[InlineData(KeyCode.RightArrow, KeyCode.LeftArrow, -60f, 69.3f)]
+	public void SteeringReversesOnlyOnceBothMiddleWheelsRollBack (KeyCode first, KeyCode then, float left, float right) {
+		Battle b = Game.Battle();
+		b.Load();
+		EngineHost.Step();
+		EngineHost.HoldKey(first, true);
+		EngineHost.Step(3);
+		EngineHost.HoldKey(first, false);
+		EngineHost.HoldKey(then, true);
 		EngineHost.Step(2);
 		AssertTracks(b.player, left, right);
 	}

@@ -10,22 +10,41 @@ namespace UnityEngine
 		public bool isTrigger;
 	}
 
-	// Makes a world box (the box's corners enclosed along the world axes) for the plain physics.
+	// A box turned and scaled with its object; its world box (the corners enclosed along the world axes) is the plain
+	// physics' first cut.
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
+		internal Vector3[] Corners ()
+		{
+			var corners = new Vector3[8];
+			for (int i = 0; i < 8; i++)
+				corners [i] = transform.TransformPoint (center + Vector3.Scale (size / 2, new Vector3 ((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1)));
+			return corners;
+		}
+
 		internal void Bounds (out Vector3 min, out Vector3 max)
 		{
 			min = Vector3.one * float.MaxValue;
 			max = Vector3.one * float.MinValue;
-			for (int i = 0; i < 8; i++) {
-				Vector3 corner = center + Vector3.Scale (size / 2, new Vector3 ((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-				Vector3 p = transform.TransformPoint (corner);
+			foreach (Vector3 p in Corners ()) {
 				min = Vector3.Min (min, p);
 				max = Vector3.Max (max, p);
 			}
+		}
+
+		// Two boxes touch unless their corners fall apart along one of their edges or a cross of two of them.
+		internal bool Touches (BoxCollider other)
+		{
+			Vector3[] a = Corners (), b = other.Corners ();
+			Vector3[] edges = { a [1] - a [0], a [2] - a [0], a [4] - a [0], b [1] - b [0], b [2] - b [0], b [4] - b [0] };
+			var axes = edges.Concat (edges.Take (3).SelectMany (x => edges.Skip (3).Select (y => Vector3.Cross (x, y))));
+			foreach (Vector3 axis in axes.Where (v => v.sqrMagnitude > 1e-12f))
+				if (a.Max (p => Vector3.Dot (p, axis)) < b.Min (p => Vector3.Dot (p, axis)) || b.Max (p => Vector3.Dot (p, axis)) < a.Min (p => Vector3.Dot (p, axis)))
+					return false;
+			return true;
 		}
 	}
 
@@ -34,6 +53,10 @@ namespace UnityEngine
 		public float motorTorque;
 		public float rpm;
 		public bool isGrounded;
+
+		// A plain drive: rpm eases toward twice the motor torque; a wheel of radius 0.5 rolls pi / 60 units a second per rpm.
+		internal void Spin () { rpm += (motorTorque * 2 - rpm) * 0.1f; }
+		internal float speed { get { return rpm * Mathf.PI / 60; } }
 	}
 
 	public class Rigidbody : Component
@@ -43,6 +66,20 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public RigidbodyConstraints constraints;
 		public void AddForce (Vector3 force, ForceMode mode = ForceMode.Force) { }
+
+		// Rolls on its grounded wheels: along its forward by their mean speed, turning by the difference between its left
+		// and its right wheels.
+		internal void Roll ()
+		{
+			var wheels = GetComponentsInChildren<WheelCollider> ().Where (w => w.enabled && w.isGrounded).ToList ();
+			var left = wheels.Where (w => Side (w) < 0).ToList ();
+			var right = wheels.Where (w => Side (w) > 0).ToList ();
+			if (wheels.Count > 0 && (constraints & RigidbodyConstraints.FreezePosition) == 0)
+				transform.position += transform.forward * wheels.Average (w => w.speed) * Time.deltaTime;
+			if (left.Count > 0 && right.Count > 0 && (constraints & RigidbodyConstraints.FreezeRotation) == 0)
+				transform.Rotate (0, (left.Average (w => w.speed) - right.Average (w => w.speed)) / (right.Average (w => Side (w)) - left.Average (w => Side (w))) * Mathf.Rad2Deg * Time.deltaTime, 0);
+		}
+		float Side (WheelCollider w) { return Vector3.Dot (w.transform.position - transform.position, transform.right); }
 	}
 
 	public class ConstantForce : Behaviour

@@ -131,9 +131,8 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere (Vector3 position, float radius)
 		{
 			return Engine.Boxes ().Where (b => {
-				Vector3 min, max;
-				b.Bounds (out min, out max);
-				return (Vector3.Max (min, Vector3.Min (position, max)) - position).magnitude <= radius;
+				Vector3 local = b.transform.InverseTransformPoint (position);
+				return (b.transform.TransformPoint (Vector3.Max (b.center - b.size / 2, Vector3.Min (local, b.center + b.size / 2))) - position).magnitude <= radius;
 			}).ToArray ();
 		}
 		public static void IgnoreCollision (Collider a, Collider b, bool ignore = true)
