@@ -3,9 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// One battle scene built from the game's classes, set up as the game's scenes set them: the player tank, three enemy
-/// tanks, the main camera, the sound manager, the level controller and HUD, the HUD buttons, the aim, the kill shot
-/// and the Jet prefab. Art (meshes, particles, sounds) is a blank placeholder. Everything is built inactive; Load
-/// activates it, as the engine does when the scene is loaded.
+/// tanks, the camera rig that follows the player with the main camera in it, the sound manager, the level controller
+/// and HUD, the HUD buttons, the aim, the kill shot on the player's turret and the Jet prefab. Art (meshes, particles,
+/// sounds) is a blank placeholder. Everything is built inactive; Load activates it, as the engine does when the scene
+/// is loaded.
 /// </summary>
 public class Battle {
 	public TankController player;
@@ -78,11 +79,12 @@ public class Battle {
 		for (int i = 0; i < at.Length; i++)
 			enemies.Add(Enemy("EnemyTank" + (i + 1), at[i], Obj("Bar" + (i + 1), bars.transform, Vector3.zero)));
 
-		cameraRig = Obj("MainCamera", null, new Vector3(0, 4, -12), "MainCamera");
-		GameObject cam = Obj("Camera", cameraRig.transform, cameraRig.transform.position, "cam");
-		cam.AddComponent<Camera>();
+		cameraRig = Obj("CameraRig", null, new Vector3(0, 4, -12));
 		cameraRig.AddComponent<SmoothFollow>().target = player.transform;
-		cameraEffects = cameraRig.AddComponent<CameraEffects>();
+		GameObject mainCamera = Obj("MainCamera", cameraRig.transform, cameraRig.transform.position, "MainCamera");
+		mainCamera.AddComponent<Camera>();
+		cameraEffects = mainCamera.AddComponent<CameraEffects>();
+		Obj("Camera", mainCamera.transform, mainCamera.transform.position, "cam").AddComponent<Camera>();
 
 		hudScript = hud.AddComponent<HudScript>();
 		hudScript.enemyCountLabel = hud.AddComponent<UILabel>();
@@ -101,13 +103,19 @@ public class Battle {
 				Obj("ZoomButton", hudCamera.transform, Vector3.zero), Obj("AircraftBTN", hudCamera.transform, Vector3.zero) })
 			EngineHost.SetField(button.AddComponent<tempEvent>(), "reloadBar", reloadBar);
 
-		GameObject killShot = Obj("KillShotSetting", null, Vector3.zero);
+		GameObject killShot = Obj("KillShotSetting", turret, turret.position);
 		KillShotSetting setting = killShot.AddComponent<KillShotSetting>();
 		setting.MaxHitLastTankTake = 1;
 		setting.turretBlastParticle = Obj("TurretBlast", killShot.transform, Vector3.zero);
 		setting.turretBlastParticle.SetActive(false);
-		killShotRocket = Obj("KillShotRocket", killShot.transform, new Vector3(0, 1, 4));
-		killShotRocket.AddComponent<KillShot>().HudItems = hud;
+		killShotRocket = Obj("KillShotRocket", killShot.transform, turret.TransformPoint(Vector3.forward * 4));
+		Box(killShotRocket, Vector3.zero, Vector3.one * 0.5f);
+		killShotRocket.AddComponent<Rigidbody>();
+		HelicpoterRocketScript lethal = killShotRocket.AddComponent<HelicpoterRocketScript>();
+		lethal.explosionParticle = fx;
+		lethal.damage = 1000;
+		lethal.thrust = 0;
+		killShotRocket.AddComponent<KillShot>().HudItems = hudCamera;
 		killShotRocket.SetActive(false);
 		setting.RocketBullet = killShotRocket;
 	}

@@ -8,7 +8,7 @@ using UnityEngine;
 /// standard input.
 /// </summary>
 public static class Program {
-	const string Help = "commands: hold KEY N | press KEY | click BUTTON | run N | state | quit  (KEY: UpArrow DownArrow LeftArrow RightArrow A D Space)";
+	const string Help = "commands: hold KEY N | press KEY | click BUTTON [METHOD] | run N | state | quit  (KEY: UpArrow DownArrow LeftArrow RightArrow A D Space)";
 
 	public static void Main () {
 		var battle = new Battle();
@@ -44,9 +44,9 @@ public static class Program {
 			GameObject button = word.Length > 1 ? GameObject.Find(word[1]) : null;
 			if (button == null)
 				return "no button named " + (word.Length > 1 ? word[1] : "");
-			button.SendMessage("OnClick");
+			button.SendMessage(word.Length > 2 ? word[2] : "OnClick");
 			EngineHost.Step();
-			return "clicked " + word[1];
+			return "clicked " + string.Join(" ", word.Skip(1));
 		case "run":
 			if (word.Length < 2 || !int.TryParse(word[1], out frames))
 				return "run needs a number of frames";
@@ -61,8 +61,8 @@ public static class Program {
 	static string State (Battle battle) {
 		TankController p = battle.player;
 		string enemies = string.Join(", ", battle.enemies.Select(e => e.name + " " + (e ? F(e.GetComponent<HealthController>().health) : "destroyed")));
-		string result = battle.winPanel.activeSelf ? "level complete" : battle.failPanel.activeSelf ? "game over" : "playing";
-		return "time " + F(Time.time) + "s\n"
+		string result = battle.winPanel.activeInHierarchy ? "level complete" : battle.failPanel.activeInHierarchy ? "game over" : "playing";
+		return "time " + F(Time.time) + "s, time scale " + F(Time.timeScale) + "\n"
 			+ "player position (" + F(p.transform.position.x) + ", " + F(p.transform.position.y) + ", " + F(p.transform.position.z) + ")"
 			+ ", heading " + F(p.transform.eulerAngles.y) + "\n"
 			+ "player health " + F(p.GetComponent<HealthController>().health) + ", wheel torque left " + F(p.leftMiddle.motorTorque)

@@ -152,7 +152,7 @@ public class WeaponTests {
 		Assert.True(TurretAimScript.directlyAimingOnEnemy);
 		Button("fireBTN").fireButton();
 		Assert.True(b.killShotRocket.activeSelf);
-		Assert.False(b.hud.activeSelf);
+		Assert.False(b.reloadBar.transform.parent.gameObject.activeSelf);
 		Assert.Equal(0, b.player.rocketControllers[0].transform.childCount);
 		NavMeshAgent agent = b.enemies[0].GetComponent<NavMeshAgent>();
 		Assert.True(agent.isStopped);
@@ -163,7 +163,8 @@ public class WeaponTests {
 		EngineHost.Step(200);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(at, b.enemies[0].transform.position);
-		Assert.InRange(Vector3.Distance(b.killShotRocket.transform.position, at), 0f, 0.01f);
+		Assert.True(Health(b.enemies[0]).health <= 0);
+		Assert.True(b.winPanel.activeInHierarchy);
 	}
 
 	[Theory]
