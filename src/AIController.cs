@@ -50,22 +50,26 @@ public class AIController : MonoBehaviour {
 	//this function asuume that tank observer is attached to basic enemy and
 	// tankObject to child of basic enemy
 	void SetTarget(GameObject target) {
-		// Only starts a chase when the agent has no path, so repeated calls from the trigger loop
-		// do not stack chase coroutines while a path exists.
+		// Only starts a chase when the agent has no path, and stops the chase still running, so
+		// repeated calls from the trigger loop do not stack chase coroutines.
 		if (agent && agent.enabled && !agent.hasPath&&target!=null) {
-			StartCoroutine(MoveToTarget(target));
+			if (chase != null)
+				StopCoroutine(chase);
+			chase = StartCoroutine(MoveToTarget(target));
 			//start co-routine
 		}
 	}
+
+	Coroutine chase;
 
 	GameObject player;
 	public float TimeFromReload=0;
 	IEnumerator MoveToTarget(GameObject target) {
 		player = target;
 		if (!agent.hasPath&&target!=null) {
-			// Re-targets once per second until the player is destroyed or deactivated; the loop
-			// ends by itself then.
-			while (player != null && player.activeSelf) {
+			// Re-targets once per second until the player leaves the trigger, is destroyed or is
+			// deactivated; the loop ends by itself then.
+			while (IsTriggerStay && player != null && player.activeSelf) {
 				if (agent && agent.enabled)
 					agent.SetDestination(player.transform.position);
 				//waits for 1sec
@@ -83,13 +87,13 @@ public class AIController : MonoBehaviour {
 		//Do Something when character escape the field of view
 		if (other.gameObject.CompareTag("PlayerTank")) {			
 			IsTriggerStay=false;
+			MoveToDefaultLocation();
 		}
 	}
 
 	float speed = 1f;
 	/// <summary>
-	/// Polls every 0.2 s while the player stays in the trigger, so timers add Time.deltaTime of a
-	/// single frame per poll rather than the real 0.2 s elapsed.
+	/// Polls every 0.2 s while the player stays in the trigger; timers add the 0.2 s of each poll.
 	/// </summary>
 	IEnumerator TriggerStayDelay(){
 		Quaternion rotation;
@@ -97,7 +101,7 @@ public class AIController : MonoBehaviour {
 			if(!IsBoss)
 			{
 				if (other != null && other.CompareTag("PlayerTank")) {
-					lastTime+=1f*Time.deltaTime;
+					lastTime+=0.2f;
 					SetTarget(other.gameObject);
 					
 					IsTargetSet=true;
@@ -146,7 +150,7 @@ public class AIController : MonoBehaviour {
 				if (other != null && other.CompareTag("PlayerTank")) {
 					for(int i=0;i<BossRocketControllers.Length;i++)
 					{
-						LastTime[i]+=1f*Time.deltaTime;
+						LastTime[i]+=0.2f;
 						SetTarget(other.gameObject);
 						if(LastTime[i]>reloadTime)
 						{
@@ -237,11 +241,12 @@ public class AIController : MonoBehaviour {
 	Quaternion rotation;
 	void OnTriggerEnter(Collider col){
 		if (col.CompareTag("PlayerTank")) {
-			// Remembers the entering collider and starts a new polling coroutine on each entry;
-			// the old one stops once OnTriggerExit clears IsTriggerStay.
+			// Remembers the entering collider and restarts the polling coroutine on each entry,
+			// so a quick exit and re-entry never leaves two running.
 			other=col;
 			IsTriggerStay=true;
-			StartCoroutine(TriggerStayDelay());
+			StopCoroutine("TriggerStayDelay");
+			StartCoroutine("TriggerStayDelay");
 		}
 	}
 }

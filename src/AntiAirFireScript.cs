@@ -84,9 +84,14 @@ public class AntiAirFireScript : MonoBehaviour
     {
         if (go)
         {
-            Vector3 mPos = MainCameraObject.WorldToScreenPoint(go.transform.position);
-            mPos = MainCameraObject.WorldToScreenPoint(go.transform.position);
-            AimSprite.transform.localPosition = new Vector3(mPos.x + 2, mPos.y, 0);
+            // Without an enemy tank at start there is no camera or sprite to place; the target
+            // is still locked.
+            if (MainCameraObject != null && AimSprite != null)
+            {
+                Vector3 mPos = MainCameraObject.WorldToScreenPoint(go.transform.position);
+                mPos = MainCameraObject.WorldToScreenPoint(go.transform.position);
+                AimSprite.transform.localPosition = new Vector3(mPos.x + 2, mPos.y, 0);
+            }
             target = go;
             isLocked = true;
 

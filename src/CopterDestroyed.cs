@@ -45,7 +45,7 @@ public class CopterDestroyed: MonoBehaviour
 		parts [parts.Length - 1].AddComponent<BoxCollider> ();
 		Invoke("addCollider",0.01f);
 	}
-	private void addCollider(GameObject obj)
+	private void addCollider()
 	{
 		Debug.LogError("created");
 			parts[parts.Length-1].AddComponent<BoxCollider>();

@@ -147,7 +147,7 @@ public class GuidedRocket : MonoBehaviour {
 		foreach (GameObject go in ctargets) {  
 			Debug.LogError ("Current1 :" + go.transform.root.gameObject);
 			float angle = Vector3.Angle (transform.forward, go.transform.position - transform.position);
-			if (angle > 30) {
+			if (angle < 30) {
 				if (go.transform.root.gameObject.name == "Transformer" || go.transform.root.gameObject.name == "EnemyTank" || go.transform.root.gameObject.name == "EnemyBot-1") {
 					suitableTargets.Add (go.transform.root.gameObject);
 					Debug.LogError ("Current :" + go.transform.root.gameObject);

@@ -116,9 +116,12 @@ public class HealthController: MonoBehaviour {
 			}		
 		}
 
+		// Already-dead units ignore further hits, so death effects and rewards run once.
+		if (health <= 0)
+			return;
+		health -= damage;
+
 		if (gameObject.name == "SoldierPrefab") {
-			
-			health -= damage;
 			
 			// Soldiers die here and return early, skipping the tank death path below.
 			if (health <= 0) {
@@ -129,10 +132,6 @@ public class HealthController: MonoBehaviour {
 			}
 			
 		}
-		// Already-dead units ignore further hits, so death effects and rewards run once.
-		if (health <= 0)
-			return;
-		health -= damage;
 		
 		if(GetComponentInChildren<TankStateEffects>()!=null)
 		{

@@ -36,13 +36,6 @@ public class HelicpoterRocketScript : MonoBehaviour
         {
             return;
         }
-        else if (target.gameObject.CompareTag("PlayerTank"))
-        {
-            // A hit on the player tank returns here, so no explosion or destroy follows and the
-            // later PlayerTank branch is never reached.
-            target.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
-            return;
-        }
 
         if (gameObject.transform != null)
         {

@@ -33,7 +33,6 @@ public class SingleJoyStickController : MonoBehaviour {
 
     void OnEnable()
     {
-        // FingerLiftedEvent is subscribed here but not removed in OnDisable.
         joystick.JoystickMovedEvent += OnMove;
         joystick.FingerLiftedEvent += OnFingerLifted;
     }
@@ -41,6 +40,7 @@ public class SingleJoyStickController : MonoBehaviour {
     void OnDisable()
     {
         joystick.JoystickMovedEvent -= OnMove;
+        joystick.FingerLiftedEvent -= OnFingerLifted;
     }
 
     void OnMove(Vector3 dragVector)
@@ -162,13 +162,9 @@ public class SingleJoyStickController : MonoBehaviour {
 
             if(DragVector.x < 0) {
                 turretY = turretY + DragVector.x * turretTorque * Time.deltaTime;
-                // The left-turn sound plays only when a listener is attached, unlike the right
-                // turn.
-                if(OnTurnTurretLeft!=null ) {
-                    OnTurnTurretLeft(DragVector.x * turretTorque * Time.deltaTime);
-                    if(turretRotate != null && !turretRotate.isPlaying) {
-                        turretRotate.Play();
-                    }
+                if(OnTurnTurretLeft!=null)OnTurnTurretLeft(DragVector.x * turretTorque * Time.deltaTime);
+                if(turretRotate != null && !turretRotate.isPlaying) {
+                    turretRotate.Play();
                 }
 
                 turret.transform.eulerAngles = new Vector3(TankBody.transform.rotation.eulerAngles.x, turretY, TankBody.transform.rotation.eulerAngles.z);

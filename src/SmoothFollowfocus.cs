@@ -23,11 +23,11 @@ public class SmoothFollowfocus : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Pushes the CameraRotation.y value up when it falls to or below the floor localHeight /
-        // minFactor. With minFactor 1, the divisor minFactor - 1 is zero.
+        // Pushes the CameraRotation.y value up to the floor localHeight / minFactor when it falls
+        // below it.
         if (CameraRotation.y <= localHeight / minFactor)
         {
-            CameraRotation.y = localHeight / (minFactor - 1);
+            CameraRotation.y = localHeight / minFactor;
         }
         // Eases toward the target height. At 60 fps, t = deltaTime * 8 ≈ 0.13, so about 13% of the
         // gap closes per frame.

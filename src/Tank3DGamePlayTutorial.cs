@@ -315,7 +315,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Zooming in starts the Tank2 step. Zooming out starts the Tank3 step.
+	/// Zooming in starts the Tank2 step. Zooming out starts the Tank3 step and ends the zoom steps.
 	/// </summary>
 	void OnZoomChanged(bool isZoomed) {
 		if (ZoomDone)
@@ -338,7 +338,8 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 			StartCoroutine(WaitTankKill(3));
 			ZoomArrow.gameObject.SetActive(false);
 			ZoomButton.gameObject.SetActive(false);
-			ButtonFire.gameObject.SetActive(false);
+			ButtonZoom.gameObject.SetActive(false);
+			ZoomDone = true;
 		}
 	}
 	void SHowFiringPanel() {

@@ -294,7 +294,7 @@ public class TankController : MonoBehaviour
                 no_Wheel_Time += Time.deltaTime;
                 if (no_Wheel_Time >= NO_WHEEL_LIMIT)
                 {
-                    transform.Translate(0f, 1f, 0f);
+                    transform.Translate(0f, 1f, 0f, Space.World);
                     transform.rotation = Quaternion.Euler(0f, transform.rotation.eulerAngles.y, 0f);
                     no_Wheel_Time = 0.0f;
                 }

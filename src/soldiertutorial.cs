@@ -29,7 +29,8 @@ public class soldiertutorial : MonoBehaviour
     }
 
     /// <summary>
-    /// Only colliders tagged PlayerTank start the firing loop. Each such enter starts another loop.
+    /// Only colliders tagged PlayerTank start the firing loop. Each such enter restarts the loop,
+    /// and leaving ends it.
     /// </summary>
     void OnTriggerEnter(Collider col)
     {
@@ -37,8 +38,15 @@ public class soldiertutorial : MonoBehaviour
         {
             collision = col;
             isTriggerStay = true;
-            StartCoroutine(OnTriggerStayDelay());
+            StopCoroutine("OnTriggerStayDelay");
+            StartCoroutine("OnTriggerStayDelay");
         }
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        if (col.gameObject.tag == "PlayerTank")
+            isTriggerStay = false;
     }
     IEnumerator OnTriggerStayDelay()
     {
@@ -47,9 +55,8 @@ public class soldiertutorial : MonoBehaviour
             if (collision.gameObject.tag == "PlayerTank")
             {
                 target = collision.gameObject.transform;
-                // The loop waits 0.5 s per pass but adds only one frame's duration. At 60 fps,
-                // reaching reloadTime 0.3 takes about 18 passes, or roughly 9 s.
-                deltatime += Time.deltaTime;
+                // Each pass adds the 0.5 s it waits.
+                deltatime += 0.5f;
                 // Fires only when check is set and tankHealth is at or below zero. check stays
                 // false until fireRocket sets it back.
                 if (check && tankHealth != null && tankHealth.health <= 0 && deltatime >= reloadTime)

@@ -26,6 +26,7 @@ public class tempEvent : MonoBehaviour {
 
 	bool canFireAircraft = true;
 	float reloadTimeAircraft = 20.0f;
+	float rateOfFireAircraft = 20.0f;
 
 	void OnClick()
 	{
@@ -148,8 +149,8 @@ public class tempEvent : MonoBehaviour {
 
 		if (canFireAircraft == false) {
 			reloadTimeAircraft += Time.deltaTime;
-			reloadBar.fillAmount = reloadTimeAircraft/rateOfFire;
-			if (reloadTimeAircraft >= rateOfFire) {
+			reloadBar.fillAmount = reloadTimeAircraft/rateOfFireAircraft;
+			if (reloadTimeAircraft >= rateOfFireAircraft) {
 				canFireAircraft = true;
 				reloadBar.fillAmount = 1.0f;
 			}

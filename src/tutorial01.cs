@@ -115,6 +115,7 @@ public class tutorial01 : MonoBehaviour
         }
         joystickForward.SetActive(true);
         joystickRight.SetActive(false);
+        LeanTween.cancel(joystickForward);
         LeanTween.moveLocalY(joystickForward, 5485f, 1.5f).setLoopClamp();
         tutText.text = "Move forward towards Enemy Tank";
         while (Constants.tutorialIncremental < 3)
@@ -146,10 +147,11 @@ public class tutorial01 : MonoBehaviour
 
 
         joystickForward.transform.localPosition = new Vector3(-683,5379.714f,-69.6036f);
-        // Its position is reset just above, so this tween starts from the same point as the first
-        // one.
+        // Its position is reset just above and its old tweens are cancelled, so this tween starts
+        // from the same point as the first one.
         joystickForward.SetActive(true);
         Joystick.SetActive(true);
+        LeanTween.cancel(joystickForward);
         LeanTween.moveLocalY(joystickForward, 5485f, 1.5f).setLoopClamp();
         tutText.text = "Now Move forward to Kill Another Enemy Tank";
         touchControls.SetActive(true);
@@ -164,6 +166,7 @@ public class tutorial01 : MonoBehaviour
 		Joystick.SetActive(true);
 		StartCoroutine (AnimateText ("Swipe Right"));
         RightSwipe.SetActive(true);
+		LeanTween.cancel(RightSwipe);
 		RightSwipe.transform.localPosition = new Vector3(-422.631f,5579.914f,-69.60336f);
         LeanTween.moveLocalX(RightSwipe, -200f, 1.5f).setLoopClamp();
         touchControl.SetActive(true);
@@ -178,6 +181,7 @@ public class tutorial01 : MonoBehaviour
 		StartCoroutine (AnimateText ("Finish the Enemy !"));
         fireButtonHand.SetActive(true);
         fireButton.SetActive(true);
+        LeanTween.cancel(fireButtonHand);
         LeanTween.scale(fireButtonHand, Vector2.one * .7f, .5f).setLoopPingPong();
         follow2.GetComponent<JoyStickNew.CameraFollowExample>().enabled = false;
         touchControl.SetActive(false);

@@ -14,9 +14,8 @@ public class WeatherScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		NightDirectionalLight = GameObject.FindGameObjectWithTag("directionalLight");
-		// The int overload excludes the maximum, so r is 0, 1 or 2. Values 0 and 1 pick sunny, and
-		// 2 picks night.
-		float r = Random.Range(0,3);
+		// r is a float in 0..3: up to 1 picks sunny, up to 2 night, and above that overcast with rain.
+		float r = Random.Range(0f,3f);
 		// Levels up to 4 always get night lighting and keep the scene's skybox and Rain state.
 		if(Constants.Selected_Level > 4)
 		{

@@ -20,6 +20,19 @@ public class DrivingTests {
 		EngineHost.Step(frames);
 	}
 
+	[Fact]
+	public void TankOnItsRoofWithNoWheelGroundedForFiveSecondsIsLiftedAndLevelled () {
+		Battle b = Game.Battle();
+		foreach (WheelCollider w in b.player.GetComponentsInChildren<WheelCollider>(true))
+			w.isGrounded = false;
+		b.player.transform.rotation = Quaternion.Euler(0, 30, 180);
+		b.Load();
+		EngineHost.Step(252);
+		Assert.Equal(new Vector3(0, 1, 0), b.player.transform.position);
+		Assert.InRange(Vector3.Angle(Vector3.up, b.player.transform.up), 0, 0.01f);
+		Assert.Equal(30, b.player.transform.eulerAngles.y, 2);
+	}
+
 	[Theory]
 	[InlineData(KeyCode.UpArrow, 50f, 50f)]
 	[InlineData(KeyCode.DownArrow, -33.33f, -33.33f)]
@@ -283,6 +296,18 @@ public class DrivingTests {
 		// The turn passes 5 degrees on the 26th frame; the 0.5 s widening ends 25 frames later.
 		EngineHost.Step(20);
 		Assert.Equal(0.035f, b.aimFocus.transform.localScale.x, 4);
+	}
+
+	[Fact]
+	public void FocusCameraFollowEasesDownToItsTargetsHeight () {
+		Battle b = Game.Battle();
+		SmoothFollowfocus focus = b.Obj("Focus", null, new Vector3(0, 10, -10)).AddComponent<SmoothFollowfocus>();
+		focus.target = b.player.transform;
+		b.Load();
+		EngineHost.Step(5);
+		Assert.InRange(focus.transform.position.y, 8, 10);
+		EngineHost.Step(100);
+		Assert.InRange(focus.transform.position.y, 0, 0.5f);
 	}
 
 	[Fact]

@@ -35,17 +35,28 @@ public class EnemyTests {
 		Assert.True(Vector3.Angle(turret.forward, b.player.transform.position - turret.position) < 3);
 		Assert.True(turret.forward.y < -0.01f);
 		Assert.Equal(90, PlayerHealth(b));
+		b.player.transform.position = new Vector3(200, 0, 0);
+		EngineHost.Step(100);
+		Assert.Equal(new Vector3(0, 0, 30), e.GetComponent<NavMeshAgent>().destination);
 	}
 
-	[Fact]
-	public void EnemyFiresAgainOnlyAfterReloadTimeHasAccumulated () {
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void EnemyFiresAgainOnlyAfterReloadTimeHasAccumulated (bool playerLeavesAndComesBack) {
 		Battle b = Game.Battle();
-		b.enemies[0].GetComponentInChildren<AIController>(true).reloadTime = 0.15f;
+		b.enemies[0].GetComponentInChildren<AIController>(true).reloadTime = 1;
 		b.Load();
 		Transform launcher = b.enemies[0].rocketControllers[0].transform;
-		EngineHost.Step(78);
+		EngineHost.Step(5);
+		if (playerLeavesAndComesBack) {
+			b.player.transform.position += Vector3.right * 200;
+			EngineHost.Step();
+			b.player.transform.position -= Vector3.right * 200;
+		}
+		EngineHost.Step(50);
 		Assert.Equal(1, launcher.childCount);
-		EngineHost.Step(22);
+		EngineHost.Step(15);
 		Assert.Equal(2, launcher.childCount);
 	}
 
@@ -100,6 +111,7 @@ public class EnemyTests {
 		heli.SendMessage("fireRocket");
 		EngineHost.Step(145);
 		Assert.Equal(85, PlayerHealth(b));
+		Assert.Empty(Object.FindObjectsOfType<HelicpoterRocketScript>());
 	}
 
 	[Fact]
@@ -199,7 +211,7 @@ public class EnemyTests {
 		soldier.AddComponent<SoldierDestroy>();
 		var ai = soldier.AddComponent<soldiertutorial>();
 		ai.anim = anim;
-		ai.reloadTime = 0.05f;
+		ai.reloadTime = 1;
 		ai.tankHealth = b.enemies[0].GetComponent<HealthController>();
 		ai.rocketControllers = new[] { Launcher(b, soldier.transform, new Vector3(0, 1, 18), 20) };
 		b.Load();
@@ -211,8 +223,13 @@ public class EnemyTests {
 		Assert.Equal(2, anim.GetInteger("Anim"));
 		EngineHost.Step(80);
 		Assert.Equal(60, PlayerHealth(b));
+		h.getHitWithDamage(30);
+		Assert.Equal(70, h.health);
+		Assert.Equal(0, anim.GetInteger("State"));
 		h.getHitWithDamage(100);
 		Assert.Equal(3, anim.GetInteger("State"));
+		h.getHitWithDamage(10);
+		Assert.Equal(-30, h.health);
 		EngineHost.Step(145);
 		Assert.True(soldier != null);
 		EngineHost.Step(10);

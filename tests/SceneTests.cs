@@ -98,10 +98,14 @@ public class SceneTests : IDisposable {
 		Assert.Equal("Welcome:Play:Battle:Joystick:FireTank1:Zoom", GameAnalytics.designEvents.Single());
 		Assert.True(HaltMovement && HaltLeftRotation && On(t.Right));
 		zoom.SendMessage("OnClick");
+		Assert.True(On(t.ButtonFire));
+		zoom.SendMessage("OnClick");
+		zoom.SendMessage("OnClick");
 		t.Tank3.GetComponent<HealthController>().health = 0;
 		Step(110);
 		Assert.False(HaltMovement || HaltRotation || On(t.TankEncounter3) || !On(t.Tank3) || t.TutorialText.transform.parent.gameObject.activeSelf);
 		Assert.Equal("Welcome:Play:Battle:Joystick:FireTank1:Zoom:FireTank2:FireTank3:Result", GameAnalytics.designEvents.Last());
+		Assert.Single(GameAnalytics.designEvents, e => e.EndsWith(":Result"));
 	}
 
 	[Fact]
@@ -233,7 +237,7 @@ public class SceneTests : IDisposable {
 	[Theory]
 	[InlineData(4, 2, "scene", 0.1f, true, true)]
 	[InlineData(5, 1, "sunny", 1f, false, false)]
-	[InlineData(5, 0, "night", 0.1f, true, false)]
+	[InlineData(5, 5, "night", 0.1f, true, false)]
 	public void WeatherPicksSkyLightAndRainByLevelAndRoll (int level, int seed, string sky, float intensity, bool night, bool rain) {
 		Game.Reset();
 		UnityEngine.Random.InitState(seed);

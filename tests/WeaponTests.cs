@@ -71,9 +71,14 @@ public class WeaponTests {
 		Assert.Equal(2, launcher.childCount);
 	}
 
-	[Fact]
-	public void ContinuesFiringButtonLaunchesTheGunSalvoAtTheHelicopter () {
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ContinuesFiringButtonLaunchesTheGunSalvoAtTheHelicopter (bool enemyTanks) {
 		Battle b = Game.Battle();
+		if (!enemyTanks)
+			foreach (TankController e in b.enemies)
+				e.tag = "Untagged";
 		GameObject heli = b.Obj("Helicopter", null, new Vector3(0, 20, 60), "heli");
 		heli.AddComponent<BoxCollider>().size = new Vector3(6, 3, 6);
 		b.Obj("CopterDetails", heli.transform, heli.transform.position).AddComponent<MeshRenderer>();
@@ -108,10 +113,23 @@ public class WeaponTests {
 	public void AircraftButtonDuringCooldownLaunchesNoJets () {
 		Loaded();
 		tempEvent button = Button("AircraftBTN");
-		button.AircraftButton();
-		EngineHost.Step(50);
-		button.AircraftButton();
-		Assert.Equal(3, Object.FindObjectsOfType<AirStrikeJet>().Length);
+		int raised = 0;
+		System.Action count = () => raised++;
+		tempEvent.OnAirStrike += count;
+		try {
+			button.AircraftButton();
+			EngineHost.Step(50);
+			button.AircraftButton();
+			Assert.Equal(3, Object.FindObjectsOfType<AirStrikeJet>().Length);
+			EngineHost.Step(940);
+			button.AircraftButton();
+			Assert.Equal(1, raised);
+			EngineHost.Step(10);
+			button.AircraftButton();
+			Assert.Equal(2, raised);
+		} finally {
+			tempEvent.OnAirStrike -= count;
+		}
 	}
 
 	[Fact]
