@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class AirCraftExplosion : MonoBehaviour {
 	public GameObject explosionPrefab;
-	private bool demaged;
+	private bool damaged;
 	public DestroyTankCinematics objDestroyTankCinematics;
 	private HealthController hc;
-	private float damage1;
+	private float strikeDamage;
 	// Use this for initialization
 	void Start () {
 	}
@@ -19,11 +19,11 @@ public class AirCraftExplosion : MonoBehaviour {
 	/// </summary>
 	public void activateExplosion(HealthController hcEnemy,float damage)
 	{
-		if(gameObject!=null && !explosionPrefab.activeInHierarchy && !demaged)
+		if(gameObject!=null && !explosionPrefab.activeInHierarchy && !damaged)
 		{
-			demaged=true;
+			damaged=true;
 			hc=hcEnemy;
-			damage1=damage;
+			strikeDamage=damage;
 			enableExplosion();
 		}
 	}
@@ -35,7 +35,7 @@ public class AirCraftExplosion : MonoBehaviour {
 		{	
 			objDestroyTankCinematics.hideBody();
 		}
-		if (hc && (hc.health < damage1)) {
+		if (hc && (hc.health < strikeDamage)) {
 			objDestroyTankCinematics.hideBody();
 		}
 		if(hc)
@@ -46,11 +46,11 @@ public class AirCraftExplosion : MonoBehaviour {
 	}
 	private void Delay()
 	{
-		hc.getHitWithDamage(damage1);
+		hc.getHitWithDamage(strikeDamage);
 
 	}
 	public void disableExplosion(){
-		demaged = false;
+		damaged = false;
 		explosionPrefab.SetActive (false);
 		Destroy (transform.root.gameObject);
 	}

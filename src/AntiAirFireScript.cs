@@ -40,20 +40,20 @@ public class AntiAirFireScript : MonoBehaviour
     void Start()
     {
 
-        GameObject soldier = GameObject.FindGameObjectWithTag("EnemyTank");
+        GameObject enemyTank = GameObject.FindGameObjectWithTag("EnemyTank");
 
         // Without an "EnemyTank"-tagged object at start, the rest of setup is skipped.
-        if (soldier == null)
+        if (enemyTank == null)
             return;
 
-        HealthController pp = soldier.GetComponentInChildren<HealthController>();
+        HealthController enemyHealth = enemyTank.GetComponentInChildren<HealthController>();
 
-        if (pp == null)
-            pp = soldier.GetComponent<HealthController>();
+        if (enemyHealth == null)
+            enemyHealth = enemyTank.GetComponent<HealthController>();
 
 
-        if (pp != null)
-            AimSprite = pp.HealthBarSlider.transform.parent.FindChild("Aim2").gameObject;
+        if (enemyHealth != null)
+            AimSprite = enemyHealth.HealthBarSlider.transform.parent.FindChild("Aim2").gameObject;
 
         targetRetireTime = 0;
         isTargeted = false;
@@ -124,11 +124,11 @@ public class AntiAirFireScript : MonoBehaviour
                 if (IsVisible(go))
                 {
 
-                    float currDistsance = (go.transform.position - transform.position).sqrMagnitude;
+                    float currentDistance = (go.transform.position - transform.position).sqrMagnitude;
 
                     // MINdistance_HELICOPTER keeps its default of 0 in this code, so any positive
                     // distance passes the lower bound.
-                    if (currDistsance < MAXdistance && currDistsance > MINdistance_HELICOPTER)
+                    if (currentDistance < MAXdistance && currentDistance > MINdistance_HELICOPTER)
                     {
                         SetAim(go);
                         return;

@@ -75,12 +75,12 @@ public class GuidedRocket : MonoBehaviour {
 
 				GameObject playerTank = GameObject.FindGameObjectWithTag ("PlayerTank");
 				if (playerTank != null) {
-					Vector3 targetBackup = playerTank.transform.position;
+					Vector3 playerPosition = playerTank.transform.position;
 					// The hit tank is sent toward the player's current position. A missing agent
 					// throws, and the catch block swallows that error.
 					try {
 					if (target.gameObject.GetComponentInParent<NavMeshAgent> ().enabled) {
-							target.gameObject.GetComponentInParent<NavMeshAgent> ().SetDestination (targetBackup);
+							target.gameObject.GetComponentInParent<NavMeshAgent> ().SetDestination (playerPosition);
 
 					   }
 					} catch (Exception) {
@@ -93,10 +93,10 @@ public class GuidedRocket : MonoBehaviour {
 
 				GameObject playerTank = GameObject.FindGameObjectWithTag ("PlayerTank");
 				if (playerTank != null) {
-					Vector3 targetBackup = playerTank.transform.position;
+					Vector3 playerPosition = playerTank.transform.position;
 					try {
 					if (target.gameObject.GetComponentInParent<NavMeshAgent> ().enabled)
-						target.gameObject.GetComponentInParent<NavMeshAgent> ().SetDestination (targetBackup);
+						target.gameObject.GetComponentInParent<NavMeshAgent> ().SetDestination (playerPosition);
 					} catch (Exception) {
 					}
 				}
@@ -142,9 +142,9 @@ public class GuidedRocket : MonoBehaviour {
 		return findnearestTarget (targets);
 	}
 
-	GameObject findnearestTarget(GameObject[] ctargets) {
+	GameObject findnearestTarget(GameObject[] candidates) {
 		List<GameObject> suitableTargets = new List<GameObject>();  
-		foreach (GameObject go in ctargets) {  
+		foreach (GameObject go in candidates) {  
 			Debug.LogError ("Current1 :" + go.transform.root.gameObject);
 			float angle = Vector3.Angle (transform.forward, go.transform.position - transform.position);
 			if (angle < 30) {

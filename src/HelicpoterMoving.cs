@@ -126,15 +126,15 @@ public class HelicpoterMoving : MonoBehaviour
         foreach (HelicopterRocketController r in rocketControllers)
         {
             RaycastHit hit;
-            Vector3 SamForwardVector = new Vector3(0, 0, 100);
-            SamForwardVector = r.transform.TransformDirection(SamForwardVector);
+            Vector3 forward = new Vector3(0, 0, 100);
+            forward = r.transform.TransformDirection(forward);
             
-            Debug.DrawLine(r.transform.position, SamForwardVector * 1000);
+            Debug.DrawLine(r.transform.position, forward * 1000);
 
             // The ray test only logs a would-be kill shot when one enemy remains; the rocket fires
             // either way.
             if (FindObjectOfType<Tank3DLevelController>().RemainingEnemies() == 1
-                && Physics.Raycast(r.transform.position, SamForwardVector, out hit))
+                && Physics.Raycast(r.transform.position, forward, out hit))
             {
                 if (hit.collider.CompareTag("EnemyTank") || hit.collider.CompareTag("SAM"))
                 {

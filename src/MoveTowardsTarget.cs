@@ -5,12 +5,12 @@ public class MoveTowardsTarget : MonoBehaviour {
 	// Use this for initialization
 	public GameObject Target;
 	private float speed;
-	NavMeshAgent nma;
+	NavMeshAgent agent;
 	public AudioSource audios;
 	void Start () {
-		nma= GetComponent<NavMeshAgent>();
+		agent= GetComponent<NavMeshAgent>();
 		// The path is set once, so later moves of Target are not followed.
-		nma.SetDestination (Target.transform.position);
+		agent.SetDestination (Target.transform.position);
 		transform.LookAt (Target.transform);
 		Invoke("PlayTankSound",1f);
 	}

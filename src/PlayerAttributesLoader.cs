@@ -13,21 +13,21 @@ public class PlayerAttributesLoader : MonoBehaviour {
 		GAManager.LogDesignEvent ("Mission"+ Tank3DMenuTutorialManager.GetTutorialLevelTrack().ToString()+":Start");
 
 		// Selected gun ids start at 1 but tanks is zero-based, so id 3 picks tanks[2].
-		int tempInt = PreferenceManager.getSelectedGun () - 1;
+		int tankIndex = PreferenceManager.getSelectedGun () - 1;
 		// A promo retry overrides the saved choice with the discounted weapon's id.
 		if (Constants.retryWithPromoTank && Constants.discountedWeaponInfo != null) {
-			tempInt = ((int)Constants.discountedWeaponInfo.id) - 1;
+			tankIndex = ((int)Constants.discountedWeaponInfo.id) - 1;
 		}
 
-		tank = tanks [tempInt];
+		tank = tanks [tankIndex];
 		tank.SetActive (true);
 
-		tank.GetComponent<HealthController> ().health = PreferenceManager.getAirGunStability (tempInt);
+		tank.GetComponent<HealthController> ().health = PreferenceManager.getAirGunStability (tankIndex);
 		// The tempEvent on HUDCamera takes its reload time from this tank's zoom stat.
-		GameObject.Find ("HUDCamera").GetComponent<tempEvent> ().rateOfFire = PreferenceManager.getAirGunZoom (tempInt);
-		tank.GetComponent<HealthController> ().damage = PreferenceManager.getAirGunDamage (tempInt);
+		GameObject.Find ("HUDCamera").GetComponent<tempEvent> ().rateOfFire = PreferenceManager.getAirGunZoom (tankIndex);
+		tank.GetComponent<HealthController> ().damage = PreferenceManager.getAirGunDamage (tankIndex);
 		// Adds to the prefab's torque rather than replacing it.
-		tank.GetComponent<TankController> ().forwardTorque += PreferenceManager.getAirGunCapacity (tempInt);
+		tank.GetComponent<TankController> ().forwardTorque += PreferenceManager.getAirGunCapacity (tankIndex);
 	}
 
 	// Use this for initialization

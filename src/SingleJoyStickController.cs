@@ -65,12 +65,12 @@ public class SingleJoyStickController : MonoBehaviour {
     Tank3DSoundManager soundManager;
 
 
-    float lastVal;
+    float lastDragY;
 
-    float lastVal2;
+    float lastDragX;
 
-    static bool flag = false;
-	private Vector3 prevRotaiton;
+    static bool isMoving = false;
+	private Vector3 prevRotation;
     private void Update() {
         
         // Tutorial flags zero parts of the drag before use; leaving them set keeps the tank
@@ -87,14 +87,14 @@ public class SingleJoyStickController : MonoBehaviour {
 
         // Fades the engine sound out while vertical drag stays unchanged and near zero; any change
         // restarts it and fades it in.
-        if(lastVal == DragVector.y && lastVal < touchForce && lastVal > -0.1f) {
+        if(lastDragY == DragVector.y && lastDragY < touchForce && lastDragY > -0.1f) {
             soundManager.TankMove.volume = Mathf.Lerp(soundManager.TankMove.volume, 0.0f,Time.deltaTime);
         } else {
             soundManager.Play(Tank3DSoundManager.Sound.TankMove);
             soundManager.TankMove.volume = Mathf.Lerp(soundManager.TankMove.volume, 1, Time.deltaTime);
         }
 
-        lastVal = DragVector.y;
+        lastDragY = DragVector.y;
 
 
         #endregion
@@ -111,7 +111,7 @@ public class SingleJoyStickController : MonoBehaviour {
 				aSourceIdle.Play();
 			}
 
-			flag = false;
+			isMoving = false;
 			Tank.setIdle();
             // Turret yaw is kept in world space via turretY while pitch and roll follow the hull,
             // so hull turns do not drag the turret.
@@ -130,7 +130,7 @@ public class SingleJoyStickController : MonoBehaviour {
 				Tank.followTurret();
 				turret.transform.eulerAngles = new Vector3(TankBody.transform.rotation.eulerAngles.x, turretY, TankBody.transform.rotation.eulerAngles.z);
 				turret.transform.localEulerAngles = new Vector3(turret.transform.localRotation.eulerAngles.x, turret.transform.localRotation.eulerAngles.y, turret.transform.localRotation.eulerAngles.z);
-				flag = true;
+				isMoving = true;
 			}
 
 			if (DragVector.y < -0.3) {
@@ -138,12 +138,12 @@ public class SingleJoyStickController : MonoBehaviour {
 				turret.transform.eulerAngles = new Vector3(TankBody.transform.rotation.eulerAngles.x, turretY, TankBody.transform.rotation.eulerAngles.z);
 				turret.transform.localEulerAngles = new Vector3(turret.transform.localRotation.eulerAngles.x, turret.transform.localRotation.eulerAngles.y, turret.transform.localRotation.eulerAngles.z);
 
-				flag = true;
+				isMoving = true;
 			}
 
 
 
-			lastVal2 = DragVector.x;
+			lastDragX = DragVector.x;
 
             if(DragVector.x > 0) {
                 // Yaw rate is drag.x times 18 degrees per second; full right drag of 1 turns 18
@@ -174,8 +174,8 @@ public class SingleJoyStickController : MonoBehaviour {
 
 		}
 
-        if(Mathf.Abs(prevRotaiton.y - turret.transform.eulerAngles.y) > angularThreshold) {
-            prevRotaiton = turret.transform.eulerAngles;
+        if(Mathf.Abs(prevRotation.y - turret.transform.eulerAngles.y) > angularThreshold) {
+            prevRotation = turret.transform.eulerAngles;
         }
 
         // Drag is cleared each frame, so the tank stops unless the joystick sends a new move

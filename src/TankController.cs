@@ -365,9 +365,9 @@ public class TankController : MonoBehaviour
         //Sort the targets based on distance, and instantiate three aircraft to counter the three closest targets;
         
 
-        List<GameObject> AlChemistry = new List<GameObject>(Tanks);
+        List<GameObject> targets = new List<GameObject>(Tanks);
         // Sorts nearest first by distance from this tank.
-        AlChemistry.Sort(delegate(GameObject p1, GameObject p2) {
+        targets.Sort(delegate(GameObject p1, GameObject p2) {
 
             return Vector3.Distance(p1.transform.position, transform.position)
                 .CompareTo(Vector3.Distance(p2.transform.position, transform.position));
@@ -376,29 +376,29 @@ public class TankController : MonoBehaviour
 
         // One jet per enemy, up to three. Fewer enemies give fewer jets, and none spawn with no
         // enemies.
-        if (AlChemistry.Count > 0)
+        if (targets.Count > 0)
         {
             // Spawns 100 units back along the camera forward and 40 up. Jets become siblings of
             // the tank.
             instance = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + CameraObject.transform.forward * -100 + Vector3.up * height, transform.rotation) as GameObject;
-            instance.GetComponent<AirStrikeJet>().targetShip = AlChemistry[0];
+            instance.GetComponent<AirStrikeJet>().targetShip = targets[0];
             instance.GetComponent<AirStrikeJet>().Damage = 40.0f;
             instance.transform.parent = gameObject.transform.parent;
         }
 
-        if (AlChemistry.Count > 1)
+        if (targets.Count > 1)
         {
             // The second and third jets get random offsets from the first spawn point.
             instance2 = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + CameraObject.transform.forward * (-100 + Random.Range(-10, -20)) + Vector3.up * (height + Random.Range(10, 20)) + Vector3.right * Random.Range(10, 20), transform.rotation) as GameObject;
-            instance2.GetComponent<AirStrikeJet>().targetShip = AlChemistry[1];
+            instance2.GetComponent<AirStrikeJet>().targetShip = targets[1];
             instance2.GetComponent<AirStrikeJet>().Damage = 40.0f;
             instance2.transform.parent = gameObject.transform.parent;
         }
 
-        if (AlChemistry.Count > 2)
+        if (targets.Count > 2)
         {
             instance3 = Instantiate(Resources.Load("Prefabs/Jet"), transform.position + CameraObject.transform.forward * (-100 + Random.Range(-10, -20)) + Vector3.up * (height + Random.Range(-10, -20)) + Vector3.right * Random.Range(-10, -20), transform.rotation) as GameObject;
-            instance3.GetComponent<AirStrikeJet>().targetShip = AlChemistry[2];
+            instance3.GetComponent<AirStrikeJet>().targetShip = targets[2];
             instance3.GetComponent<AirStrikeJet>().Damage = 40.0f;
             instance3.transform.parent = gameObject.transform.parent;
         }

@@ -45,14 +45,14 @@ public class TurretAimScript : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 pntStrt = sourcePointPos.transform.position;
+		Vector3 rayStart = sourcePointPos.transform.position;
 		//************ Raycast code to raycast the enemy hit on sight
 		RaycastHit hit;
 
 		// The barrel's aim ray is local -X, cast from sourcePointPos.
 		Vector3 fwd = transform.TransformDirection(Vector3.left);
 
-		if (Physics.Raycast(pntStrt, fwd, out hit))
+		if (Physics.Raycast(rayStart, fwd, out hit))
 		{
 
 			if (hit.collider.gameObject.CompareTag("EnemyTank"))
@@ -73,7 +73,7 @@ public class TurretAimScript : MonoBehaviour
 				    RaycastHit hit2;
 				    Vector3 fwd2 = transform.TransformDirection(Vector3.left);
 
-				    if (Physics.Raycast(pntStrt, fwd2, out hit2))
+				    if (Physics.Raycast(rayStart, fwd2, out hit2))
 				    {
 
 						if (hit2.collider.gameObject.CompareTag("EnemyTank"))
@@ -216,12 +216,12 @@ public class TurretAimScript : MonoBehaviour
                     continue;
 
                 // Squared distance, so MAXdistance 22000 means about 148 units.
-                float distancee = (helicopter.transform.position - transform.position).sqrMagnitude;
+                float distance = (helicopter.transform.position - transform.position).sqrMagnitude;
 
                 //if this helicopter is too far away, don't aim
-                if (distancee >= MAXdistance)
+                if (distance >= MAXdistance)
                     continue;
-                if (distancee <= MINdistance_HELICOPTER)
+                if (distance <= MINdistance_HELICOPTER)
                     continue;
 
                 //aim!

@@ -55,9 +55,9 @@ public class tempEvent : MonoBehaviour {
 
 		if (gameObject.name.Equals("AircraftBTN"))
 		{
-			foreach (GameObject GOowDathji in GameObject.FindGameObjectsWithTag("PlayerTank"))
+			foreach (GameObject playerTank in GameObject.FindGameObjectsWithTag("PlayerTank"))
 			{
-				Debug.Log(GOowDathji.gameObject.name);
+				Debug.Log(playerTank.gameObject.name);
 				// Only the first pass fires; AircraftButton then returns until the strike has
 				// reloaded.
 				AircraftButton();
@@ -82,8 +82,8 @@ public class tempEvent : MonoBehaviour {
 		reloadTime = 0.0f;
 		reloadBar.fillAmount = 0.0f; 
 
-		foreach (GameObject GOowDathji in GameObject.FindGameObjectsWithTag("PlayerTank")) {
-			if(GOowDathji.name.Contains("PlayerTank"))
+		foreach (GameObject playerTank in GameObject.FindGameObjectsWithTag("PlayerTank")) {
+			if(playerTank.name.Contains("PlayerTank"))
 			{
 
 				// A kill shot replaces the normal rocket and halts every enemy whose NavMeshAgent
@@ -105,7 +105,7 @@ public class tempEvent : MonoBehaviour {
 				}
 
 				else{
-					GOowDathji.GetComponent<TankController>().fireRocket();
+					playerTank.GetComponent<TankController>().fireRocket();
 					if(reloadEffect != null )
 					{
 						StartCoroutine(reloadEffect.GetComponent<reloadEffect>().reload());
@@ -120,10 +120,10 @@ public class tempEvent : MonoBehaviour {
 
 	public void ContinuesFiringButton (){
 		if (canContinuesFire) {
-			foreach (GameObject GOowDathji in GameObject.FindGameObjectsWithTag("PlayerTank")) {
-				if (GOowDathji.name.Contains ("PlayerTank")) {
+			foreach (GameObject playerTank in GameObject.FindGameObjectsWithTag("PlayerTank")) {
+				if (playerTank.name.Contains ("PlayerTank")) {
 
-					GOowDathji.GetComponent<TankController> ().fireGunBullets ();
+					playerTank.GetComponent<TankController> ().fireGunBullets ();
 					GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<CameraEffects> ().fireShakeCameraForGun ();
 			
 				}
@@ -183,8 +183,8 @@ public class tempEvent : MonoBehaviour {
 		reloadTimeAircraft = 0.0f;
 		reloadBar.fillAmount = 0.0f; 
 
-		foreach (GameObject GOowDathji in GameObject.FindGameObjectsWithTag("PlayerTank")) {
-			GOowDathji.GetComponent<TankController> ().fireAircraft ();
+		foreach (GameObject playerTank in GameObject.FindGameObjectsWithTag("PlayerTank")) {
+			playerTank.GetComponent<TankController> ().fireAircraft ();
 		}
 		// Raised once per press, after every PlayerTank has fired.
 		OnAirStrike ();
