@@ -159,7 +159,7 @@ public class AirAndMinesTutorial : MonoBehaviour
         // nothing and ends at once.
         for (int i = 1; i <= text.Length;) {
             TutorialText.text = text.Substring(0, i++);
-            yield return new WaitForSeconds((float)(1f / speed));
+            yield return new WaitForSeconds(1f / speed);
         }
     }
 

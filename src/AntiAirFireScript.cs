@@ -74,7 +74,7 @@ public class AntiAirFireScript : MonoBehaviour
     void LateUpdate()
     {
 
-        targetRetireTime += 1f * Time.deltaTime;
+        targetRetireTime += Time.deltaTime;
 
         UpdateList();
         AimAir();
@@ -89,7 +89,6 @@ public class AntiAirFireScript : MonoBehaviour
             if (MainCameraObject != null && AimSprite != null)
             {
                 Vector3 mPos = MainCameraObject.WorldToScreenPoint(go.transform.position);
-                mPos = MainCameraObject.WorldToScreenPoint(go.transform.position);
                 AimSprite.transform.localPosition = new Vector3(mPos.x + 2, mPos.y, 0);
             }
             target = go;

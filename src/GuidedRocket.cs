@@ -128,7 +128,7 @@ public class GuidedRocket : MonoBehaviour {
 		if (target != null) {
 
 			Vector3 rot = (Quaternion.LookRotation(target.transform.position - transform.position)).eulerAngles;
-			transform.rotation = transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(rot), lerpFactor);
+			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(rot), lerpFactor);
 		}
 	}
 

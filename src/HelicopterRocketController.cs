@@ -34,8 +34,6 @@ public class HelicopterRocketController : MonoBehaviour {
 		// rocket as it turns.
 		rocketPrefab.relativeForce = new Vector3 (0, 0, rocketSpeed);
 
-		float bX = Mathf.Sin (this.transform.rotation.eulerAngles.y * 3.14f / 180.0f);
-		float bZ = Mathf.Cos (this.transform.rotation.eulerAngles.y * 3.14f / 180.0f);
 		rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript> ();
 		rocket.damage = damage;
 	}
@@ -44,8 +42,6 @@ public class HelicopterRocketController : MonoBehaviour {
     {
         GameObject rocketSmoke = (GameObject)Instantiate(smoke, this.transform.position, this.transform.rotation);
         rocketSmoke.transform.parent = this.gameObject.transform;
-        Vector3 fwd = new Vector3(0, 0, rocketSpeed);
-        fwd = transform.TransformDirection(fwd);
         rocketPrefab = (ConstantForce)Instantiate(rocketConstant, this.transform.position, this.transform.rotation);
         rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);
         rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();

@@ -47,7 +47,7 @@ public class HelicpoterMoving : MonoBehaviour
             if (Mathf.Abs(distance) > maxdistance)
             {
                 myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
-                UnityEngine.Debug.LogError(myTransform.position);
+                Debug.LogError(myTransform.position);
             }
         }
         else

@@ -50,8 +50,6 @@ public class KillShot : MonoBehaviour
 		
 		float OneThirdDistance=Vector3.Distance(gameObject.transform.position,pos)/3;
 		
-		GameObject _electricEffect = null;
-		
 		// Slow motion lasts until two thirds of the distance is covered. The scale grows by twice
 		// the already scaled deltaTime.
 		while(Vector3.Distance(gameObject.transform.position,pos)>OneThirdDistance)

@@ -16,7 +16,7 @@ public class PlayerAttributesLoader : MonoBehaviour {
 		int tankIndex = PreferenceManager.getSelectedGun () - 1;
 		// A promo retry overrides the saved choice with the discounted weapon's id.
 		if (Constants.retryWithPromoTank && Constants.discountedWeaponInfo != null) {
-			tankIndex = ((int)Constants.discountedWeaponInfo.id) - 1;
+			tankIndex = Constants.discountedWeaponInfo.id - 1;
 		}
 
 		tank = tanks [tankIndex];

@@ -34,7 +34,7 @@ public class PlayerTurret : MonoBehaviour
 
     void Start()
     {
-        var vehicle = base.transform.root.gameObject;
+        var vehicle = transform.root.gameObject;
 
         _turret = vehicle.GetComponentInChildren<AntiAirFireScript>();
         soundManager = GameObject.Find("SoundManager").GetComponent<Tank3DSoundManager>();
@@ -58,8 +58,8 @@ public class PlayerTurret : MonoBehaviour
 
     void LaunchRocket( Transform rocketPod, GameObject target = null)
     {
-        GameObject Flash = Instantiate(smoke, transform.position, this.transform.rotation) as GameObject;
-        Flash.transform.parent = gameObject.transform;
+        GameObject flash = Instantiate(smoke, transform.position, this.transform.rotation) as GameObject;
+        flash.transform.parent = gameObject.transform;
         
         rocketPrefab = (GuidedRocket)Instantiate(RocketInstance, transform.position, transform.rotation);
         // Rockets spawn at the turret and take only their rotation from the pod, parented to the
@@ -74,7 +74,7 @@ public class PlayerTurret : MonoBehaviour
 
 
         // Stops new rockets from colliding with the firing vehicle's own collider.
-        if ((bool)ignoreCollision.collider && ignoreCollision.collider.enabled)
+        if (ignoreCollision.collider && ignoreCollision.collider.enabled)
         {
             Physics.IgnoreCollision(rocketPrefab.collider, ignoreCollision.collider);
         }

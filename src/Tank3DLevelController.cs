@@ -14,7 +14,6 @@ public class Tank3DLevelController : MonoBehaviour {
 	IEnumerator Start () {
 	    // Waits one physics step before looking up the player and enemies.
 	    yield return new WaitForFixedUpdate();
-		GameObject obj = GameObject.FindGameObjectWithTag("PlayerTank");
 		playerHealthController = GameObject.FindGameObjectWithTag("PlayerTank").GetComponent<HealthController>();
 		playerHealthController.onDeath += PlayerDied;
 
@@ -30,9 +29,9 @@ public class Tank3DLevelController : MonoBehaviour {
 				//this is the case we are starting from tutorial
 				Tank3DGamePlayTutorial gameplayTutorial = FindObjectOfType<Tank3DGamePlayTutorial>();
 				enemies = new GameObject[3];
-				enemies.SetValue(gameplayTutorial.Tank1.gameObject, 0);
-				enemies.SetValue(gameplayTutorial.Tank2.gameObject, 1);
-				enemies.SetValue(gameplayTutorial.Tank3.gameObject, 2);
+				enemies[0] = gameplayTutorial.Tank1.gameObject;
+				enemies[1] = gameplayTutorial.Tank2.gameObject;
+				enemies[2] = gameplayTutorial.Tank3.gameObject;
 			}
 		}
 

@@ -218,7 +218,7 @@ public class TankController : MonoBehaviour
 
                 // The kill-shot check runs only with one enemy left. It only logs and never
                 // changes the shot, and it needs a Tank3DLevelController in the scene.
-                if ((int) FindObjectOfType<Tank3DLevelController>().RemainingEnemies() == 1)
+                if (FindObjectOfType<Tank3DLevelController>().RemainingEnemies() == 1)
                 { 
 					// Raycast has no length limit here, so the 100 scale only sets direction. The
 					// hit enemy needs a HealthController in its children.

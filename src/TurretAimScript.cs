@@ -67,7 +67,7 @@ public class TurretAimScript : MonoBehaviour
 		//*********** Raycast code to raycast the enemy hit on sight ends
 
 
-		        targetRetireTime += 1.0f * Time.deltaTime;
+		        targetRetireTime += Time.deltaTime;
 
             // ... And if the ray hits any object, then do something
 				    RaycastHit hit2;
@@ -141,7 +141,7 @@ public class TurretAimScript : MonoBehaviour
         Tank3DGamePlayTutorial tutorialManager = FindObjectOfType<Tank3DGamePlayTutorial>();
         bool breakLoop = false;
         while (tank != null && breakLoop == false) {
-            targetRetireTime += 1.0f * Time.deltaTime;
+            targetRetireTime += Time.deltaTime;
 
             // ... And if the ray hits any object, then do something
             Vector3 fwd = gameObject.transform.TransformDirection(Vector3.forward);
@@ -155,7 +155,6 @@ public class TurretAimScript : MonoBehaviour
                         targetRetireTime = 0f;
                         isTargeted = true;
                         tutorialManager.OnTargetAchieved(tank);
-                        Quaternion savedRotation = this.gameObject.transform.rotation;
                         GetComponentInChildren<HelicopterRocketController>().transform.LookAt(tank);
                         breakLoop = true;
                     }
@@ -191,7 +190,6 @@ public class TurretAimScript : MonoBehaviour
 		if (go)
 		{
 			Vector3 screenPos = this.MainCameraObject.WorldToScreenPoint(go.transform.position);
-			screenPos = this.MainCameraObject.WorldToScreenPoint(go.transform.position);
             AimSprite.transform.localPosition = new Vector3(screenPos.x + 2, screenPos.y, 0f);
 			target = go;
 			isLocked = true;

@@ -48,7 +48,7 @@ public class TurretShipAimScript : MonoBehaviour
         Aim2();
         // Counts the seconds since the ray last hit. The target is held for resetTime (0.2 s)
         // after that, so a single missed frame does not drop it.
-        targetRetireTime += 1 * Time.deltaTime;
+        targetRetireTime += Time.deltaTime;
         RaycastHit hit;
         // The length of 150 matches the Raycast maximum distance below.
         Vector3 forward = gameObject.transform.TransformDirection(Vector3.forward) * 150;

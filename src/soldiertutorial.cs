@@ -103,7 +103,7 @@ public class soldiertutorial : MonoBehaviour
                 {
                     if (hit.collider.GetComponentInChildren<HealthController>().health - rocketController.damage <= 0)
                     {
-                        UnityEngine.MonoBehaviour.print(hit.collider.name);
+                        print(hit.collider.name);
                         Debug.Log("{{{{{{{{{{{{{{{{{{{{{KILLSHOT}}}}}}}}}}}}}}}}}}}}}");
                         
                     }

@@ -57,7 +57,7 @@ public class tempEvent : MonoBehaviour {
 		{
 			foreach (GameObject playerTank in GameObject.FindGameObjectsWithTag("PlayerTank"))
 			{
-				Debug.Log(playerTank.gameObject.name);
+				Debug.Log(playerTank.name);
 				// Only the first pass fires; AircraftButton then returns until the strike has
 				// reloaded.
 				AircraftButton();

@@ -60,7 +60,7 @@ public class tutorial01 : MonoBehaviour
 			// Top-down view is turned off for the tutorial run.
 			Constants.IsTopDownAllowd=false;
 			fireButton.SetActive(false);
-            levelController =FindObjectOfType(typeof(Tank3DLevelController)) as Tank3DLevelController;
+            levelController =FindObjectOfType<Tank3DLevelController>();
             // Polls the enemy count every 0.5 s, starting after 2 s. Only steps 4→5 and 7→8 are
             // advanced from this class.
             InvokeRepeating("LastTankLeft", 2, 0.5f);
@@ -188,7 +188,6 @@ public class tutorial01 : MonoBehaviour
 
         // The turret and turretRotation are set directly here, not animated.
         Vector3 targetRotation = new Vector3(-2.668042e-07f, 23f, -4f);
-        Quaternion originalValue = turret.transform.rotation;
         turretRotation.Rotate(0, 7f, 0);
         turret.transform.localEulerAngles = targetRotation;
         touchControls.GetComponent<CNThrowableTouchpad>().SpeedDecay = 0f;
