@@ -87,7 +87,7 @@ public class SingleJoyStickController : MonoBehaviour {
 
         // Fades the engine sound out while vertical drag stays unchanged and near zero; any change
         // restarts it and fades it in.
-        if(lastDragY == DragVector.y && lastDragY < touchForce && lastDragY > -0.1f) {
+        if(lastDragY == DragVector.y && lastDragY < touchForce && lastDragY > -touchForce) {
             soundManager.TankMove.volume = Mathf.Lerp(soundManager.TankMove.volume, 0.0f,Time.deltaTime);
         } else {
             soundManager.Play(Tank3DSoundManager.Sound.TankMove);
